@@ -53,7 +53,7 @@ public static class Program
 					Engine.Release(Key(key));
 				break;
 			case "wait":
-				for (int i = (int)Math.Round(float.Parse(words[1]) / Engine.c_Step); i > 0 && !Engine.QuitRequested; i--)
+				for (int i = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Engine.c_Step); i > 0 && !Engine.QuitRequested; i--)
 					Engine.Frame();
 				break;
 			case "enter":
