@@ -58,15 +58,10 @@ public static class Program
 				break;
 			case "enter":
 			case "exit":
-				string message = words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit";
-				GameObject a = Find(words[1]), b = Find(words[2]);
-				Engine.Send(a, message, ColliderOf(b));
-				Engine.Send(b, message, ColliderOf(a));
+				Contact(words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", words[1], words[2], ColliderOf);
 				break;
 			case "hit":
-				GameObject first = Find(words[1]), second = Find(words[2]);
-				Engine.Send(first, "OnCollisionEnter", new Collision(second));
-				Engine.Send(second, "OnCollisionEnter", new Collision(first));
+				Contact("OnCollisionEnter", words[1], words[2], other => new Collision(other));
 				break;
 			case "click":
 				Click(Find(words[1]), words[2]);
@@ -103,6 +98,16 @@ public static class Program
 		if (!Enum.TryParse(name, out KeyCode key) || !Enum.IsDefined(key))
 			throw new ArgumentException("no key " + name);
 		return key;
+	}
+
+	/// <summary>
+	/// The scripts of both objects get the message, each with what it is told of the other.
+	/// </summary>
+	private static void Contact(string message, string nameA, string nameB, Func<GameObject, object> about)
+	{
+		GameObject a = Find(nameA), b = Find(nameB);
+		Engine.Send(a, message, about(b));
+		Engine.Send(b, message, about(a));
 	}
 
 	private static Collider ColliderOf(GameObject o)
