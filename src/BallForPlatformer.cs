@@ -37,7 +37,7 @@ public class BallForPlatformer : MonoBehaviour
 				Velocity = MoveDirection.normalized * speed;
 			}
 		}
-		else if (currentBouncePoint == 2)
+		else if (currentBouncePoint == bouncePoints.Length)
 		{
             currentBouncePoint = 0;
         }

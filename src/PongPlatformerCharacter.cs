@@ -38,8 +38,8 @@ public class PongPlatformerCharacter : MonoBehaviour
 		}
 
 			
-		// Once hang time runs out, Fall runs every step until a Floor trigger resets it, whether
-		// or not Space is held.
+		// Once hang time runs out or Space is let go, Fall runs every step until a Floor trigger
+		// resets it, whether or not Space is held.
 		if (m_IsFalling)
 		{
 			Fall();
@@ -73,11 +73,11 @@ public class PongPlatformerCharacter : MonoBehaviour
 			{
 				Jump();
 			}
-			if(Input.GetKeyUp(KeyCode.Space))
+			else if(m_TimeElapsed > 0f)
 			{
-				// Releasing Space drops one step but does not set m_IsFalling, so holding Space
-				// again resumes rising while hang time remains.
-				Fall();
+				// Space let go mid-jump starts the fall; read as held or not, since a physics
+				// step can miss a key-up or see it twice.
+				m_IsFalling = true;
 			}
 		}
 			break;
@@ -107,9 +107,9 @@ public class PongPlatformerCharacter : MonoBehaviour
 			{
 				Jump();
 			}
-			if(Input.GetKeyUp(KeyCode.Space))
+			else if(m_TimeElapsed > 0f)
 			{
-				Fall();
+				m_IsFalling = true;
 			}
 		}
 			break;

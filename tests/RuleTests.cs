@@ -83,7 +83,7 @@ public class RuleTests : Play
 	}
 
 	[Fact]
-	public void ObstacleWithThreePointsStopsAfterTheLast()
+	public void ObstacleWithThreePointsGoesBackToTheFirstAfterTheLast()
 	{
 		StartMatch();
 		BallForPlatformer obstacle = Get<BallForPlatformer>("Obstacle");
@@ -91,19 +91,17 @@ public class RuleTests : Play
 		pointC.transform.position = new Vector3(5, 0, 55);
 		obstacle.bouncePoints = new[] { obstacle.bouncePoints[0], obstacle.bouncePoints[1], pointC.transform };
 		Run("wait 8");
-		Vector3 stopped = Position("Obstacle");
-		Run("wait 1");
-		Assert.Equal(Vector3.zero, Velocity("Obstacle"));
-		Assert.Equal(stopped, Position("Obstacle"));
+		Assert.Equal(0, obstacle.currentBouncePoint);
+		Assert.Equal(3f, Velocity("Obstacle").magnitude, 3);
 	}
 
 	[Fact]
-	public void ReleasingSpaceDropsOneStepAndHoldingItAgainRisesWhileHangTimeRemains()
+	public void ReleasingSpaceMidJumpFallsUntilTheFloorWithoutRisingAgain()
 	{
 		Win("Goal1");
-		Run("load level_test", "press Space", "wait 1", "release Space", "wait 0.1");
-		Assert.Equal(4.9f, Position("Character").y, 3);
+		Run("load level_test", "press Space", "wait 1", "release Space", "wait 0.5");
+		Assert.Equal(2.6f, Position("Character").y, 3);
 		Run("press Space", "wait 0.5");
-		Assert.Equal(7.4f, Position("Character").y, 3);
+		Assert.Equal(0.1f, Position("Character").y, 3);
 	}
 }
