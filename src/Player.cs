@@ -21,7 +21,7 @@ public class Player : MonoBehaviour
 		NONE
 	}
 
-	eDirection          m_CurrrentDirection;
+	eDirection          m_CurrentDirection;
 
 	// Use this for initialization
 	void Start ()
@@ -39,15 +39,15 @@ public class Player : MonoBehaviour
 			{ 
 				if( Input.GetKey(KeyCode.S))
 				{
-					m_CurrrentDirection = eDirection.DOWN;
+					m_CurrentDirection = eDirection.DOWN;
 				}
 				else if( Input.GetKey(KeyCode.W))
 				{
-					m_CurrrentDirection = eDirection.UP;
+					m_CurrentDirection = eDirection.UP;
 				}
 				else
 				{
-					m_CurrrentDirection = eDirection.NONE;
+					m_CurrentDirection = eDirection.NONE;
 				}
 			}
 
@@ -55,15 +55,15 @@ public class Player : MonoBehaviour
 			{ 
 				if( Input.GetKey(KeyCode.DownArrow))
 				{
-					m_CurrrentDirection = eDirection.DOWN;
+					m_CurrentDirection = eDirection.DOWN;
 				}
 				else if( Input.GetKey(KeyCode.UpArrow))
 				{
-					m_CurrrentDirection = eDirection.UP;
+					m_CurrentDirection = eDirection.UP;
 				}
 				else
 				{
-					m_CurrrentDirection = eDirection.NONE;
+					m_CurrentDirection = eDirection.NONE;
 				}
 			}
 		}
@@ -75,7 +75,7 @@ public class Player : MonoBehaviour
 
 	private void Move()
 	{
-		switch (m_CurrrentDirection)
+		switch (m_CurrentDirection)
 		{
 		case eDirection.DOWN:
 			transform.Translate(Vector3.back * Time.fixedDeltaTime * m_MovementSpeed);
@@ -96,7 +96,7 @@ public class Player : MonoBehaviour
 		{
 			// Reverses UP to DOWN; DOWN or NONE both become UP. Input stays off until
 			// OnTriggerExit on the same layer.
-			m_CurrrentDirection = (m_CurrrentDirection == eDirection.UP) ? eDirection.DOWN : eDirection.UP;
+			m_CurrentDirection = (m_CurrentDirection == eDirection.UP) ? eDirection.DOWN : eDirection.UP;
 			m_IsInputAllowed = false;
 		}
 	}
