@@ -121,12 +121,12 @@ public class GameManager : MonoBehaviour
 		if (m_IsEntireSceneJumpable)
 		{
 			// Iterating a Transform visits direct children only; deeper objects keep their tags.
-			foreach (Transform f in m_JumpableScene.transform)
+			foreach (Transform child in m_JumpableScene.transform)
 			{
 				// Only untagged children become landing surfaces, so tagged ones such as water
 				// keep their role.
-				if (f.tag == "Untagged")
-					f.tag = m_LandingTag;
+				if (child.tag == "Untagged")
+					child.tag = m_LandingTag;
 			}
 		}
 	}
